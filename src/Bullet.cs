@@ -38,6 +38,8 @@ public class Bullet : MonoBehaviour {
         } else if (other.collider.CompareTag ("Jet")) {
             // Jet-tagged colliders take damage through PlayerHealth, at 15 per hit.
             other.collider.GetComponent<PlayerHealth> ().GetDamage (15f);
+        } else {
+            sparkles.SetActive (true);
         }
 
         // Any collision, tagged or not, removes the bullet 0.1 s later.

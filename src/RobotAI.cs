@@ -126,7 +126,7 @@ public class RobotAI : MonoBehaviour {
             nextFireTimeSound = Time.time;
             if (audioSource)
             {
-               
+                audioSource.Play ();
             }
             nextFireTimeSound += fireRateSound;
         }

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class MafiaHealth : MonoBehaviour {
+
+    public void Dead () {
+        Destroy (gameObject);
+    }
+}
