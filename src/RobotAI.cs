@@ -33,7 +33,7 @@ public class RobotAI : MonoBehaviour {
     bool dead;
     bool triggerAnime = true;
     int index;
-    private LevelManager levelScipt;
+    private LevelManager levelScript;
     void Start () {
         audioSource = GetComponent<AudioSource> ();
         if (GetComponent<Animator>())
@@ -44,7 +44,7 @@ public class RobotAI : MonoBehaviour {
         // Clears Shoot once after 7 s. Update sets it again on any frame where the player is in
         // range.
         Invoke("StopMovement",7);
-        levelScipt = FindObjectOfType<LevelManager>();
+        levelScript = FindObjectOfType<LevelManager>();
     }
 
     void OnAnimatorMove () {
@@ -163,7 +163,7 @@ public class RobotAI : MonoBehaviour {
             mainCanvas.SetActive(false);
             // Detached so the object is no longer tied to its parent during the delayed Destroy.
             transform.parent = null;
-            levelScipt.CheckTasksCompletion();
+            levelScript.CheckTasksCompletion();
             if (blast)
             {
                 GameObject blastEffect = Instantiate(blast, transform.position, transform.rotation);
