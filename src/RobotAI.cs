@@ -56,7 +56,7 @@ public class RobotAI : MonoBehaviour {
     }
     
     void Update () {
-        mainCanvas.transform.transform.LookAt (target);
+        mainCanvas.transform.LookAt (target);
         playerPos = target.position - transform.position;
        
         if (GameManager.Instance.isGameOver)
